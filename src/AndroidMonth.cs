@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Months are zero-based, JANUARY 0 to DECEMBER 11, unlike System.DateTime.Month's 1 to 12.
+/// </summary>
+public enum AndroidMonth {
+			
+	JANUARY = 0,
+	FEBRUARY = 1,
+	MARCH = 2,
+	APRIL = 3,
+	MAY = 4,
+	JUNE = 5,
+	JULY = 6,
+	AUGUST = 7,
+	SEPTEMBER = 8,
+	OCTOBER = 9,
+	NOVEMBER = 10,
+	DECEMBER = 11,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// STATE_UNLOCKED is 0, so an unset value reads as unlocked.
+/// </summary>
+public enum GPAchievementState  {
+	STATE_UNLOCKED = 0,
+	STATE_REVEALED = 1,
+	STATE_HIDDEN = 2
+}
