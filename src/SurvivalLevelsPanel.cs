@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Lists survival levels with lock state and best record; it does nothing outside the "menu" scene.
+/// Lists survival levels with lock state and best record; it does nothing outside the main menu scene.
 /// </summary>
 public class SurvivalLevelsPanel : MonoBehaviour
 {
@@ -35,7 +35,7 @@ public class SurvivalLevelsPanel : MonoBehaviour
 
     private void GenerateLevels()
     {
-        if (Application.loadedLevelName != "menu")
+        if (!Utilities.IsMainMenu())
             return;
         
         World world = _leveManager.GetSelectedWorld();

@@ -1,0 +1,4 @@
+// Stand-in for ArabicSupport: Gameplay imports the namespace but uses nothing from it.
+namespace ArabicSupport
+{
+}

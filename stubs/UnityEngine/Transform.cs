@@ -1,0 +1,72 @@
+// Stand-in for the Unity engine: Transform. A child keeps its offset from its parent's position;
+// rotation and scale are its own (parents do not rotate or scale their children here).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform _parent;
+        Vector3 _localPosition;
+
+        public Quaternion rotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
+
+        public Vector3 position
+        {
+            get { return (object)_parent == null ? _localPosition : _parent.position + _localPosition; }
+            set { _localPosition = (object)_parent == null ? value : value - _parent.position; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
+
+        public Transform root { get { return (object)_parent == null ? this : _parent.root; } }
+
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index) { return children[index]; }
+
+        public void SetParent(Transform newParent) { SetParent(newParent, true); }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            Vector3 world = position;
+            if ((object)_parent != null) _parent.children.Remove(this);
+            _parent = newParent;
+            if ((object)newParent != null) newParent.children.Add(this);
+            if (worldPositionStays) position = world;
+        }
+
+        public Transform Find(string childName)
+        {
+            foreach (Transform child in children)
+                if (child.name == childName) return child;
+            return null;
+        }
+
+        public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
+
+        public void Translate(Vector3 translation) { position += translation; }
+
+        public void LookAt(Transform target) { LookAt(target.position); }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            Vector3 direction = worldPosition - position;
+            if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction);
+        }
+
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+    }
+
+    public sealed class RectTransform : Transform { }
+}
