@@ -239,26 +239,14 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (building || cloning > 0 || go.prefab) return;
-            foreach (GameObject member in Tree(go).ToArray())
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
             {
-                if (nowActive)
-                {
-                    if (!member.activeInHierarchy) continue;
-                    foreach (MonoBehaviour mb in member.components.OfType<MonoBehaviour>().ToArray())
-                    {
-                        if (!mb.awoken) Wake(mb);
-                        else if (mb.enabled) Call(mb, "OnEnable", null);
-                    }
-                }
-                else if (member.activeSelf)
-                {
-                    foreach (MonoBehaviour mb in member.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToArray())
-                    {
-                        if (mb.enabled) Call(mb, "OnDisable", null);
-                        mb.StopAllCoroutines();
-                    }
-                }
+                if (nowActive && !mb.awoken) Wake(mb);
+                else if (mb.awoken && mb.enabled) Call(mb, nowActive ? "OnEnable" : "OnDisable", null);
+                if (!nowActive) mb.StopAllCoroutines();
             }
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeSelf) ActiveChanged(child.gameObject, nowActive);
         }
 
         internal static void ScheduleDestroy(Object obj, float t)
