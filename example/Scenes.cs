@@ -117,8 +117,7 @@ public static class Scenes
         panel.WorldTextName = Label("WorldName", panel.transform, "World 1");
         panel.ScrollView = (RectTransform)Ui("SurvivalList", panel.transform).transform;
         panel.ScrollBar = Ui("SurvivalScroll", panel.transform).AddComponent<Scrollbar>();
-        GameObject template = Ui("SurvivalLevelButton", panel.transform);
-        template.SetActive(false);
+        GameObject template = Ui("SurvivalLevelButton", panel.transform, false);
         var button = template.AddComponent<LevelSurvivalButton>();
         button.Button = template.AddComponent<Button>();
         button.LevelText = Label("LevelName", template.transform);
@@ -138,8 +137,7 @@ public static class Scenes
         GameObject tanks = Ui("ShopTab", inventory.transform);
         shop.ScrollContentRect = Ui("TankList", tanks.transform);
         shop.ScrollBar = Ui("TankScroll", tanks.transform).AddComponent<Scrollbar>();
-        GameObject item = Ui("TankItem", tanks.transform);
-        item.SetActive(false);
+        GameObject item = Ui("TankItem", tanks.transform, false);
         var shopItem = item.AddComponent<ShopItem>();
         item.AddComponent<Image>();
         Btn(item, shopItem.OnClick);
@@ -153,8 +151,7 @@ public static class Scenes
         GameObject upgrades = Ui("UpgradeTab", inventory.transform);
         shop.UpgradeScrollContentRect = Ui("OwnedTankList", upgrades.transform);
         shop.UpgradeScrollBarl = Ui("OwnedTankScroll", upgrades.transform).AddComponent<Scrollbar>();
-        GameObject choice = Ui("UpgradeTankChoice", upgrades.transform);
-        choice.SetActive(false);
+        GameObject choice = Ui("UpgradeTankChoice", upgrades.transform, false);
         var upgradeItem = choice.AddComponent<UpgradeItem>();
         Btn(choice, upgradeItem.OnClick);
         upgradeItem.Icon = Ui("Icon", choice.transform).AddComponent<Image>();
@@ -168,8 +165,7 @@ public static class Scenes
         Btn(buy, shop.TryBuySelectedUpgradeTank);
         shop.Price = Label("UpgradePrice", buy.transform);
         shop.BoyRoor = buy;
-        GameObject upgrade = Ui("UpgradeItem", tankUpgrades.transform);
-        upgrade.SetActive(false);
+        GameObject upgrade = Ui("UpgradeItem", tankUpgrades.transform, false);
         var upgradeTankItem = upgrade.AddComponent<UpgradeTankItem>();
         upgrade.AddComponent<Image>();
         Btn(upgrade, upgradeTankItem.OnClick);
@@ -277,8 +273,7 @@ public static class Scenes
         score._table = Ui("Table", score._scorePanel.transform);
         score._rightTable = Ui("RightTable", score._scorePanel.transform);
         score._rightPart = Ui("RightPart", score._scorePanel.transform);
-        GameObject row = Ui("Row", score._scorePanel.transform);
-        row.SetActive(false);
+        GameObject row = Ui("Row", score._scorePanel.transform, false);
         var element = row.AddComponent<ScoreUiTableElement>();
         element.rowBackground = row.AddComponent<Image>();
         element.currentPlayerColor = Color.green;
@@ -474,18 +469,17 @@ public static class Scenes
 
     static AudioClip Sound(string name, float seconds) { return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false); }
 
-    static GameObject Ui(string name, Transform parent)
+    static GameObject Ui(string name, Transform parent, bool active = true)
     {
         var go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent, false);
+        go.SetActive(active);
         return go;
     }
 
     static CanvasGroup Panel(string name, Transform parent, bool active)
     {
-        GameObject panel = Ui(name, parent);
-        panel.SetActive(active);
-        return panel.AddComponent<CanvasGroup>();
+        return Ui(name, parent, active).AddComponent<CanvasGroup>();
     }
 
     static Text Label(string name, Transform parent, string text = "")

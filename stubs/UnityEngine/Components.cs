@@ -20,17 +20,13 @@ namespace UnityEngine
         }
 
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
     }
 
     /// <summary>A blank placeholder for a sprite asset.</summary>
     public sealed class Sprite : Object { }
 
-    public class Material : Object
-    {
-        public Color color = Color.white;
-    }
+    public class Material : Object { }
 
     public sealed class AudioClip : Object
     {
@@ -50,7 +46,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
 
         /// <summary>The last clip started with PlayOneShot.</summary>
@@ -66,21 +62,17 @@ namespace UnityEngine
     public sealed class AudioListener : Behaviour
     {
         public static bool pause;
-        public static float volume = 1f;
     }
 
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); } }
     }
 
     public sealed class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
-        public Color color = Color.white;
+        public float intensity = 1f;
     }
 
     public class Renderer : Component
@@ -112,8 +104,6 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
-        public bool isKinematic, useGravity = true;
     }
 
     public static class Physics
@@ -128,7 +118,7 @@ namespace UnityEngine
         internal static void Step(float deltaTime)
         {
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
-                if (!body.isKinematic) body.transform.position += body.velocity * deltaTime;
+                body.transform.position += body.velocity * deltaTime;
             EngineHost.Triggers(Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray());
         }
     }
@@ -137,35 +127,29 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length = 1f;
-        public WrapMode wrapMode;
     }
 
     public sealed class AnimationState
     {
         public string name;
-        public float length, time, speed = 1f;
+        public float length, time;
         public WrapMode wrapMode;
         public bool enabled;
-        internal float startedAt;
 
         public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
     }
 
-    /// <summary>Legacy animation: clips by name; playing runs for the clip's length in scaled time.</summary>
+    /// <summary>Legacy animation: clips by name with a length; Play enables the clip's state, nothing moves.</summary>
     public sealed class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public AnimationClip clip;
 
         public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 
         public void AddClip(AnimationClip animationClip, string newName)
         {
-            states[newName] = new AnimationState { name = newName, length = animationClip.length, wrapMode = animationClip.wrapMode };
-            if (clip == null) clip = animationClip;
+            states[newName] = new AnimationState { name = newName, length = animationClip.length };
         }
-
-        public bool Play() { return clip != null && Play(states.Keys.First()); }
 
         public bool Play(string animation)
         {
@@ -174,19 +158,8 @@ namespace UnityEngine
             foreach (AnimationState other in states.Values) other.enabled = false;
             state.enabled = true;
             state.time = 0f;
-            state.startedAt = Time.time;
             return true;
         }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState state = this[name];
-            return state != null && state.enabled && (state.wrapMode == WrapMode.Loop || Time.time - state.startedAt < state.length);
-        }
-
-        public bool isPlaying { get { return states.Keys.Any(IsPlaying); } }
-
-        public void Stop() { foreach (AnimationState state in states.Values) state.enabled = false; }
 
         public void Sample() { }
     }

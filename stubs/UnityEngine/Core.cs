@@ -11,19 +11,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float seconds)
         {
             frameCount++;
-            unscaledDeltaTime = seconds;
-            unscaledTime += seconds;
             realtimeSinceStartup += seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
@@ -31,7 +26,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
+            deltaTime = time = realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -39,7 +34,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static bool mousePressed;
         static bool mouseDown;
@@ -56,15 +51,14 @@ namespace UnityEngine
         internal static void Clear()
         {
             pressed.Clear();
-            held.Clear();
             down.Clear();
             mousePressed = mouseDown = false;
         }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key) || held.Contains(key); }
+        /// <summary>The host presses keys for one frame, so a key is held in the frame it goes down.</summary>
+        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
     }
 
     public static class PlayerPrefs
@@ -72,15 +66,12 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -102,7 +93,6 @@ namespace UnityEngine
         public static string loadedLevelName { get { return EngineHost.loadedLevelName; } }
         public static int loadedLevel { get { return EngineHost.loadedLevel; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         /// <summary>The machine's language, from its culture; Unknown when it names none.</summary>
@@ -119,7 +109,6 @@ namespace UnityEngine
 
         /// <summary>Loads at the end of this frame.</summary>
         public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
-        public static void LoadLevel(int index) { EngineHost.LoadLevel(EngineHost.SceneName(index) ?? index.ToString()); }
 
         public static void Quit()
         {
@@ -146,8 +135,6 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-
-        public static float value { get { return (float)random.NextDouble(); } }
     }
 
     public static class Screen

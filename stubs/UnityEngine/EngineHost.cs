@@ -100,11 +100,7 @@ namespace UnityEngine
 
         internal static void LoadLevel(string name) { pendingLoad = name; }
 
-        internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
-
         public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
-
-        public static void HoldKey(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
 
         /// <summary>The left mouse button goes down in the next frame.</summary>
         public static void Tap() { Input.mousePressed = true; }
@@ -402,7 +398,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
                    && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
         }
 
@@ -446,7 +442,6 @@ namespace UnityEngine
         {
             var go = new GameObject(source.name, source.transform.GetType());
             go.tag = source.tag;
-            go.layer = source.layer;
             if (!source.activeSelf) go.SetActive(false);
             map[source] = go;
             map[source.transform] = go.transform;

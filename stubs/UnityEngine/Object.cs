@@ -41,15 +41,11 @@ namespace UnityEngine
         /// <summary>At the end of this frame, or after t seconds of scaled time.</summary>
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineHost.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.kept = true;
         }
-
-        public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, null); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
@@ -77,8 +73,6 @@ namespace UnityEngine
         internal bool kept, prefab, alive;
         bool _active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
         /// <summary>A RectTransform among the types makes it the object's transform, as for UI objects.</summary>
@@ -92,7 +86,6 @@ namespace UnityEngine
         }
 
         public string tag = "Untagged";
-        public int layer;
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
@@ -116,8 +109,6 @@ namespace UnityEngine
             if (was != activeInHierarchy) EngineHost.ActiveChanged(this, !was);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -137,8 +128,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -147,7 +136,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -158,36 +146,21 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        /// <summary>The first active object with that name.</summary>
-        public static GameObject Find(string name)
-        {
-            return EngineHost.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
-        }
     }
 
     public class Component : Object
     {
-        internal GameObject _gameObject;
-
-        public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
+        public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return (object)gameObject != null ? gameObject.name : base.name; } set { if ((object)gameObject != null) gameObject.name = value; else base.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public bool CompareTag(string t) { return gameObject.tag == t; }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -206,8 +179,6 @@ namespace UnityEngine
                     EngineHost.Call(mb, value ? "OnEnable" : "OnDisable", null);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine : YieldInstruction
@@ -242,8 +213,6 @@ namespace UnityEngine
         /// </summary>
         public void StopCoroutine(string methodName) { }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in coroutines) co.done = true;
@@ -254,14 +223,7 @@ namespace UnityEngine
         {
             invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time));
         }
-
-        public void CancelInvoke() { invokes.Clear(); }
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.Key == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
-
-    public class ScriptableObject : Object { }
 
     public class YieldInstruction { }
 

@@ -22,10 +22,8 @@ namespace UnityEngine
             set { _localPosition = (object)_parent == null ? value : value - _parent.position; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 
@@ -46,22 +44,11 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
         }
 
-        public Transform Find(string childName)
-        {
-            foreach (Transform child in children)
-                if (child.name == childName) return child;
-            return null;
-        }
-
         public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
 
-        public void Translate(Vector3 translation) { position += translation; }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
-
-        public void LookAt(Vector3 worldPosition)
+        public void LookAt(Transform target)
         {
-            Vector3 direction = worldPosition - position;
+            Vector3 direction = target.position - position;
             if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction);
         }
 

@@ -13,8 +13,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
 
         public void Invoke()
         {
@@ -37,13 +35,11 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = string.Empty;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Selectable : MonoBehaviour
@@ -62,14 +58,12 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float _value;
-        public float minValue, maxValue = 1f;
-        public float value { get { return _value; } set { _value = Mathf.Clamp(value, minValue, maxValue); } }
+        public float value { get { return _value; } set { _value = Mathf.Clamp01(value); } }
     }
 
     public class Scrollbar : Selectable
     {
         float _value;
-        public float size = 0.2f;
         public float value { get { return _value; } set { _value = Mathf.Clamp01(value); } }
     }
 }
