@@ -48,7 +48,7 @@ public static class Scenes
         Skill<SkillFirepowerAfterDeath>(skills, "Skill_Firepower");
         Skill<SkillGainPlayerExpirience>(skills, "Skill_Experience");
 
-        Catalogue();
+        Catalogue(false);
         new GameObject("PlayerEquipment").AddComponent<PlayerEquipment>();
         Tank("PlayerTank", Vector3.zero);
         var photon = new GameObject("Photon").AddComponent<PhotonMainMenu>();
@@ -218,8 +218,8 @@ public static class Scenes
     static void BuildLevel(int enemies)
     {
         GameObject tank = Tank("PlayerTank", Vector3.zero);
-        Camera().AddComponent<CameraFollow>().target = tank.transform;
-        Catalogue();
+        FollowCamera(tank, tank.transform);
+        Catalogue(true);
         new GameObject("PlayerEquipment").AddComponent<PlayerEquipment>();
         Gameplay gameplay = GameplayUi(false);
         for (int i = 0; i < enemies; i++) Enemy("Enemy" + (i + 1)).transform.position = new Vector3(10f + 5f * i, 0f, 20f);
@@ -238,8 +238,7 @@ public static class Scenes
 
     static void BuildSurvival(string recordKey)
     {
-        GameObject tank = Tank("PlayerTank", Vector3.zero);
-        Camera().AddComponent<CameraFollow>().target = tank.transform;
+        FollowCamera(Tank("PlayerTank", Vector3.zero), null);
         Gameplay gameplay = GameplayUi(true);
         var settings = new GameObject("SurvivalSettings").AddComponent<SurvivalSettings>();
         settings.SurvivalEnemyMinimumLevel = 2;
@@ -356,11 +355,26 @@ public static class Scenes
         return camera;
     }
 
-    static Shop Catalogue()
+    /// <summary>
+    /// A rig that trails the target, with the camera under it so that the camera's shake adds to the
+    /// rig's path. Under a tank, the rig goes with every clone of that tank.
+    /// </summary>
+    static void FollowCamera(GameObject target, Transform parent)
+    {
+        GameObject camera = Camera();
+        var rig = new GameObject("CameraRig");
+        rig.transform.position = camera.transform.position;
+        camera.transform.parent = rig.transform;
+        rig.AddComponent<CameraFollow>().target = target.transform;
+        rig.transform.parent = parent;
+    }
+
+    /// <summary>In the levels the tanks carry the follow camera, as PlayerEquipment swaps them in.</summary>
+    static Shop Catalogue(bool followCamera)
     {
         var shop = new GameObject("Shop").AddComponent<Shop>();
         shop.AlwaysHaveItem = new List<string> { "Tank1" };
-        shop.Tanks = new List<ShopItemTank> { TankItem("Tank1", 0, 1f), TankItem("Tank2", 500, 1f), TankItem("Tank3", 1500, 1.5f) };
+        shop.Tanks = new List<ShopItemTank> { TankItem("Tank1", 0, 1f, followCamera), TankItem("Tank2", 500, 1f, followCamera), TankItem("Tank3", 1500, 1.5f, followCamera) };
         shop.UpgradesList = new List<ShopItemUpgrade>
         {
             Upgrade("Armor", 150, "Tank1", "Tank2", "Tank3"), Upgrade("Engine", 99, "Tank2", "Tank3"), Upgrade("Cannon", 300, "Tank3")
@@ -368,9 +382,11 @@ public static class Scenes
         return shop;
     }
 
-    static ShopItemTank TankItem(string id, int price, float modificator)
+    static ShopItemTank TankItem(string id, int price, float modificator, bool followCamera)
     {
-        GameObject prefab = Prefab(Tank(id, Vector3.zero));
+        GameObject tank = Tank(id, Vector3.zero);
+        if (followCamera) FollowCamera(tank, tank.transform);
+        GameObject prefab = Prefab(tank);
         return new ShopItemTank { Id = id, Price = price, Icon = Art(id), UpgradePriceModificator = modificator, Prefab = prefab.GetComponent<TankController>() };
     }
 

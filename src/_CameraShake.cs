@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shakes the object it sits on (the camera) for a moment, then puts it back where it was.
+/// Shakes the object it sits on (the camera) around its local position for a moment, then puts it
+/// back; under a follow rig the rig keeps moving it along its path meanwhile.
 /// </summary>
 public class _CameraShake : MonoBehaviour
 {
@@ -24,7 +25,7 @@ public class _CameraShake : MonoBehaviour
     {
         if (!_shaking)
         {
-            _origin = transform.position;
+            _origin = transform.localPosition;
         }
 
         _amount = shakeAmount * distance;
@@ -52,12 +53,12 @@ public class _CameraShake : MonoBehaviour
             if (_shakesLeft <= 0f)
             {
                 _shaking = false;
-                transform.position = _origin;
+                transform.localPosition = _origin;
                 return;
             }
         }
 
-        transform.position = _origin + new Vector3(
+        transform.localPosition = _origin + new Vector3(
             _amount.x * UnityEngine.Random.Range(-1f, 1f),
             _amount.y * UnityEngine.Random.Range(-1f, 1f),
             _amount.z * UnityEngine.Random.Range(-1f, 1f));

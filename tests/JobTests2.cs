@@ -249,17 +249,6 @@ public class JobTests2 : GameTest
     [Fact]
     public void Job26_CameraAndFx()
     {
-        Load("survival1");
-        Transform tank = Object.FindObjectOfType<TankController>().transform, camera = EngineHost.Find("Main Camera").transform;
-        EngineHost.Tap();
-        EngineHost.Step();
-        tank.position = new Vector3(0f, 0f, 20f);
-        tank.rotation = Quaternion.Euler(0f, 90f, 0f);
-        EngineHost.Step();
-        Assert.InRange(camera.eulerAngles.y, 1f, 45f);
-        EngineHost.Run(3f);
-        Assert.True(Vector3.Distance(new Vector3(-10f, 5f, 20f), camera.position) < 0.2f);
-
         Random.InitState(3);
         Load("level1");
         EngineHost.Tap();
@@ -269,15 +258,25 @@ public class JobTests2 : GameTest
         float kick = Turned(barrel, e => e.z);
         Assert.InRange(kick, 5f, 12f);
         Assert.NotNull(EngineHost.Find("PickupFx(Clone)"));
+
+        Transform tank = Object.FindObjectOfType<TankController>().transform, camera = EngineHost.Find("Main Camera").transform;
+        Assert.Equal("Tank1(Clone)", tank.name);
+        tank.position = new Vector3(0f, 0f, 20f);
+        tank.rotation = Quaternion.Euler(0f, 90f, 0f);
+        EngineHost.Run(3f);
+        Assert.True(Vector3.Distance(new Vector3(-10f, 5f, 20f), camera.position) < 0.2f);
+        Assert.InRange(camera.eulerAngles.y, 89f, 91f);
+        Assert.InRange(camera.eulerAngles.x, 25f, 28f);
+
         Find<BreakableObject>("Crate").StartBreak();
-        camera = EngineHost.Find("Main Camera").transform;
-        Vector3 still = camera.position;
+        Transform rig = camera.parent;
         EngineHost.Step();
         var fx = Find<FxController>("Explosion(Clone)");
         Assert.Equal("Explosion", fx.audio.lastOneShot.name);
-        Assert.NotEqual(still, camera.position);
+        Assert.NotEqual(rig.position, camera.position);
+        tank.position = new Vector3(0f, 0f, 25f);
         EngineHost.Run(1f);
-        Assert.Equal(still, camera.position);
+        Assert.Equal(rig.position, camera.position);
         Assert.True(fx.GetComponent<Light>().intensity < 0.05f);
         Assert.InRange(Turned(barrel, e => e.z), 0f, kick / 2f);
         Assert.Null(EngineHost.Find("PickupFx(Clone)"));

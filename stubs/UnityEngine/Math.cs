@@ -79,6 +79,9 @@ namespace UnityEngine
             return Euler((float)Math.Asin(-f.y) * Mathf.Rad2Deg, (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0f);
         }
 
+        /// <summary>The opposite turn (the conjugate; rotations here are unit quaternions).</summary>
+        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
         public Vector3 eulerAngles
         {
             get

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Transform. A child keeps its offset from its parent's position;
-// rotation and scale are its own (parents do not rotate or scale their children here).
+// Stand-in for the Unity engine: Transform. A child keeps its offset from its parent's position and
+// turns with its parent; the offset itself is not turned, and scale is its own.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,8 +10,14 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform _parent;
         Vector3 _localPosition;
+        Quaternion _localRotation = Quaternion.identity;
 
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion rotation
+        {
+            get { return (object)_parent == null ? _localRotation : _parent.rotation * _localRotation; }
+            set { _localRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+
         public Vector3 localScale = Vector3.one;
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
@@ -38,10 +44,15 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 world = position;
+            Quaternion worldRotation = rotation;
             if ((object)_parent != null) _parent.children.Remove(this);
             _parent = newParent;
             if ((object)newParent != null) newParent.children.Add(this);
-            if (worldPositionStays) position = world;
+            if (worldPositionStays)
+            {
+                position = world;
+                rotation = worldRotation;
+            }
         }
 
         public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
