@@ -77,8 +77,9 @@ public class Gameplay : MonoBehaviour
         // Freezes the scene until the first tap, which reaches StartGame through Update.
         Time.timeScale = 0;
 
-        // Only enemies already in the scene count here. Survival adds its own later.
-        enemiesLeft = FindObjectsOfType<EnemyAI>().Length;
+        // Only enemies already in the scene count here. Survival counts kills from 0 instead.
+        if (_survivalSettingsControler == null)
+            enemiesLeft = FindObjectsOfType<EnemyAI>().Length;
         enemyCounterText.text = enemiesLeft.ToString();
 		
     }
@@ -93,8 +94,8 @@ public class Gameplay : MonoBehaviour
         if (_survivalSettingsControler != null)
         {
             SurvivalMinmumLevel = _survivalSettingsControler.SurvivalEnemyMinimumLevel;
-            // Passing null removes empty entries from enemyList. If the list ends up empty, Wave
-            // goes from 0 to 1 with no completed panel, because Wave was 0.
+            // Passing null removes empty entries from enemyList. Wave goes from 0 to 1 with no
+            // completed panel, because Wave was 0, even when scene enemies are left in the list.
             InterateGame(null);
 			StartNextWave();
 		}
@@ -211,9 +212,10 @@ public class Gameplay : MonoBehaviour
     {
         if (_survivalSettingsControler != null)
         {
-            // Removes the killed enemy and any null entries. A wave ends when the list is empty.
+            // Removes the killed enemy and any null entries. A wave ends when the list is empty;
+            // the first call, from Start, always opens wave 1.
             enemyList.RemoveAll(item => item == enemy);
-			if (enemyList.Count == 0)
+			if (enemyList.Count == 0 || Wave == 0)
             {
                 if (Wave != 0)
 	                SetSurvivalWaveCompleted(Wave, true);

@@ -128,6 +128,18 @@ public class JobTests1 : GameTest1
         Assert.Equal("Kills:<color=white> 2</color>", TextOf("Kills"));
         Assert.Equal("Best:<color=white> 2</color>", TextOf("Best"));
         Assert.Equal(2, ObscuredPrefs.GetInt("SurvivalRecord_Desert"));
+
+        // An enemy placed in the scene belongs to the first wave.
+        EngineHost.LoadScene("survival1");
+        game = Find<Gameplay>("Gameplay");
+        game.enemyList.Add(Object.Instantiate(game.enemyListReference[0]).GetComponent<EnemyAI>());
+        EngineHost.Step();
+        EngineHost.Tap();
+        EngineHost.Run(5f);
+        foreach (EnemyAI enemy in game.enemyList.ToArray()) game.DecreaseEnemiesCount(enemy);
+        Assert.Equal("Wave 1 <color=orange>Completed</color>", TextOf("WaveText"));
+        EngineHost.Run(2.1f);
+        Assert.True(Active("Timer"));
     }
 
     [Fact]
