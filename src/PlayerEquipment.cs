@@ -90,9 +90,8 @@ public class PlayerEquipment : MonoBehaviour
 				}
 			}
 		} else {
-			// First() throws when the scene has no TankController, which aborts the coroutine
-			// instead of continuing to poll.
-			player = Players.First ();
+			// Null when the scene has no TankController yet, so the coroutine keeps polling.
+			player = Players.FirstOrDefault ();
 			
 		}
 		

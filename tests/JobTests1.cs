@@ -211,6 +211,15 @@ public class JobTests1 : GameTest1
         EngineHost.Step(2);
         Assert.Null(EngineHost.Find("PlayerTank"));
         Assert.Equal(new Vector3(3f, 0f, 4f), EngineHost.Find("Tank3(Clone)").transform.position);
+
+        // A player tank that shows up later is equipped when it does.
+        EngineHost.LoadScene("level2");
+        GameObject placeholder = EngineHost.Find("PlayerTank");
+        placeholder.SetActive(false);
+        EngineHost.Step(2);
+        placeholder.SetActive(true);
+        EngineHost.Step(2);
+        Assert.NotNull(EngineHost.Find("Tank3(Clone)"));
     }
 
     [Fact]
