@@ -196,6 +196,8 @@ public class ScoreUiBehaviour : MonoBehaviour
 			{
 				int index = transform.childCount - 1;
 				GameObject gameObject2 = transform.GetChild(index).gameObject;
+				// Detached first: Destroy waits for the end of the frame, and the rows are read now.
+				gameObject2.transform.SetParent(null);
 				UnityEngine.Object.Destroy(gameObject2);
 			}
 		}

@@ -104,6 +104,7 @@ public class RuleTests2 : GameTest
         EngineHost.Click("ScoreButton");
         EngineHost.Step(4);
         Assert.Equal(new[] { "Player 2 0" }, Rows());
+        Assert.DoesNotContain(Log, m => m.StartsWith("IndexOutOfRange"));
     }
 
     [Fact]
