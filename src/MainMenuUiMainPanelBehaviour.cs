@@ -19,10 +19,11 @@ public class MainMenuUiMainPanelBehaviour : MainMenuUiPanelBase {
     }
 
     /// <summary>
-    /// Awake has already run on this object, so _stateMachine has been looked up by this point.
+    /// Awake has already run on this object, so _stateMachine has been looked up by this point. The
+    /// check waits for the next update, after the scene's Start calls and its state change.
     /// </summary>
     void OnEnable(){
-        CheckStateMessages();
+        Invoke("CheckStateMessages", 0);
     }
 
     void CheckStateMessages(){

@@ -323,6 +323,8 @@ public class JobTests1 : GameTest1
         Load("Menu");
         Assert.Same(machine, Find<LegionStateMachine>("LegionStateMachine"));
         Assert.Equal(LegionState.MainMenu, machine.GetCurrentState());
+        EngineHost.Step();
+        Assert.True(Active("MessageWindow"));
 
         var state = Find<MainMenuUiState>("MenuUi");
         for (int i = 0; i < 2; i++)
