@@ -70,15 +70,12 @@ public class BB_AudioSys : MonoBehaviour
     /// </summary>
     private void FixedUpdate ()
     {
-        // With the soundtrack disabled, voices are not processed either, because this returns
-        // before VoiceUpdate.
-        if (!_soundTrackEnable) return;
-
+        // With the soundtrack disabled, only voices are processed.
         bool bCondition = true;
         if (!bCondition) return;
         
         //a soundtrack is not looping
-        if (_soundTrackCurrent == null)
+        if (_soundTrackEnable && _soundTrackCurrent == null)
         {
             if(_soundTrack.Length>0)
             {

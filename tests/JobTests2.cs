@@ -46,6 +46,10 @@ public class JobTests2 : GameTest
         EngineHost.Run(2f);
         Assert.Empty(Named("Audio: PlayerDown"));
         Assert.DoesNotContain(Named("Audio: Track"), t => t.GetComponent<AudioSource>() != null);
+        audio.EnableVoices(true);
+        audio.Voice(audio.BB_VOICE_MISSILEALERT);
+        EngineHost.Run(1.1f);
+        Assert.Single(Named("Audio: MissileAlert"));
     }
 
     [Fact]
