@@ -72,6 +72,11 @@ public class MainMenuUiScrollViewBehaviour : MonoBehaviour {
     }
 
     public void SelectScrollViewitem(MainMenuUiScrollViewItem item) {
+        // A repeat selection that the setter skips keeps its highlight.
+        if (SkipDublicatedSelections && _selectedWeaponShopScrollItem == item) {
+            return;
+        }
+
         // Clears every highlight first so that only the new item shows as selected.
         DeselectScrollViewItems();
         SelectedWeaponShopScrollItem = item;

@@ -381,6 +381,8 @@ public class JobTests2 : GameTest
         list.SelectScrollViewitem(items[2]);
         Assert.Equal(new[] { false, false, true }, items.Select(i => i.IsSelected));
         Assert.Equal(Color.white, items[0]._background.color);
+        list.SelectScrollViewitem(items[2]);
+        Assert.True(items[2].IsSelected);
         list.SelectFirstScrollViewIteIfEmpty();
         Assert.Same(items[2], list.SelectedWeaponShopScrollItem);
 
