@@ -52,7 +52,7 @@ public class TweenAlpha_StandartGUI : MonoBehaviour
     /// The target defaults to Image. If both components are present, Text wins because it is
     /// checked last.
     /// </summary>
-    void Start() {
+    void Awake() {
         if (gameObject.GetComponent<UnityEngine.UI.Image>() != null) {
             TweenTarget = TweenTargetType.Image;
         }

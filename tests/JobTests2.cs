@@ -223,12 +223,16 @@ public class JobTests2 : GameTest
 
         var label = new GameObject("Label").AddComponent<Text>();
         label.gameObject.AddComponent<TweenAlpha_StandartGUI>().Style = TweenAlpha_StandartGUI.TweenStyle.Once;
+        var image = new GameObject("Image").AddComponent<Image>();
+        image.color = Color.red;
+        image.gameObject.AddComponent<TweenAlpha_StandartGUI>();
         var slider = new GameObject("Slider").AddComponent<Slider>();
         slider.gameObject.AddComponent<UiSlider>().Value = 0.8f;
         EngineHost.Step();
         Assert.InRange(slider.value, 0.01f, 0.5f);
         EngineHost.Run(2f);
         Assert.InRange(label.color.a, 0.38f, 0.4f);
+        Assert.Equal(new Color(1f, 0f, 0f, label.color.a), image.color);
         Assert.InRange(slider.value, 0.79f, 0.8f);
 
         var animation = new GameObject("Anim").AddComponent<Animation>();
