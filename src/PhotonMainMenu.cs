@@ -34,6 +34,8 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 
 	private float _time;
 
+	private bool _movingToGameScene;
+
 	public string LoadMapName = "MultiplayerMap";
 
 	private void Start()
@@ -169,7 +171,7 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 			isVisible = visible,
 			cleanupCacheOnLeave = true,
 			isOpen = true,
-			maxPlayers = 4
+			maxPlayers = PhotonBase_MaxPlayers
 		}, null);
 	}
 
@@ -190,6 +192,12 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 
 	private IEnumerator MoveToGameScene(string level)
 	{
+		// The room's creator gets OnCreatedRoom and then OnJoinedRoom; only the first one moves.
+		if (_movingToGameScene)
+		{
+			yield break;
+		}
+		_movingToGameScene = true;
 		Debug.Log("MoveToGameScene: " + level);
 		// Waits until Photon reports a room before leaving the scene.
 		while (PhotonNetwork.room == null)

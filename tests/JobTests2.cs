@@ -67,7 +67,7 @@ public class JobTests2 : GameTest
         EngineHost.Click("PlayButton");
         EngineHost.Step(3);
         Assert.Matches("^GameRoom[0-9]{4}$", PhotonNetwork.room.name);
-        Assert.Equal(4, PhotonNetwork.room.maxPlayers);
+        Assert.Equal(16, PhotonNetwork.room.maxPlayers);
         Assert.Equal("MultiplayerMap", Application.loadedLevelName);
         Assert.False(PhotonNetwork.isMessageQueueRunning);
     }
@@ -84,7 +84,7 @@ public class JobTests2 : GameTest
         Text[] names = Find<Transform>("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Name").ToArray();
         Assert.Equal(new[] { "Bob", "Player" }, names.Select(t => t.text));
         Assert.Equal(Color.green, names[1].transform.parent.GetComponent<Image>().color);
-        Assert.Equal("<color=white>Players:</color> 2/4", TextOf("PlayerCount"));
+        Assert.Equal("<color=white>Players:</color> 2/16", TextOf("PlayerCount"));
         Assert.Equal("<color=white>Server:</color> " + PhotonNetwork.room.name.Substring(8), TextOf("ServerName"));
         EngineHost.Click("ScoreButton");
         Assert.False(EngineHost.Find("ScorePanel").activeSelf);
