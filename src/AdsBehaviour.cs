@@ -120,7 +120,7 @@ public class AdsBehaviour : MonoBehaviour
 
     public void ShowAds(int campindId,bool nonSkipable)
     {
-        var camping = Campings[campindId];
+        var camping = Campings.ElementAtOrDefault(campindId);
         if (!CampingIsReady(camping))
             return;
         camping.ShowAds(nonSkipable);
