@@ -70,11 +70,11 @@ public class BB_AudioSys : MonoBehaviour
     /// </summary>
     private void FixedUpdate ()
     {
-        // With the soundtrack disabled, only voices are processed.
         bool bCondition = true;
         if (!bCondition) return;
         
         //a soundtrack is not looping
+        // With the soundtrack disabled, only the voices below are processed.
         if (_soundTrackEnable && _soundTrackCurrent == null)
         {
             if(_soundTrack.Length>0)
