@@ -119,12 +119,12 @@ public class ScoreUiBehaviour : MonoBehaviour
 	private void UpdateSingleColoumnTable()
 	{
 		_rightPart.SetActive(false);
-		PhotonPlayer[] array = PhotonNetwork.playerList;
-		if (array.Length > 1)
+		PhotonPlayer[] players = PhotonNetwork.playerList;
+		if (players.Length > 1)
 		{
-			Array.Sort(array, PlayerTableSort);
+			Array.Sort(players, PlayerTableSort);
 		}
-		SetPlayers(_table, array);
+		SetPlayers(_table, players);
 	}
 
 	/// <summary>
@@ -133,9 +133,9 @@ public class ScoreUiBehaviour : MonoBehaviour
 	private int GetFragCount(PhotonPlayer player)
 	{
 		ExitGames.Client.Photon.Hashtable customProperties = player.customProperties;
-		if (customProperties.ContainsKey("Player.FragCount"))
+		if (customProperties.ContainsKey(CustomProperties.FRAG_SCORE))
 		{
-			return (int)customProperties["Player.FragCount"];
+			return (int)customProperties[CustomProperties.FRAG_SCORE];
 		}
 		return 0;
 	}
@@ -146,28 +146,25 @@ public class ScoreUiBehaviour : MonoBehaviour
 	/// </summary>
 	private int PlayerTableSort(PhotonPlayer first, PhotonPlayer second)
 	{
-		int fragCount = GetFragCount(first);
-		int fragCount2 = GetFragCount(second);
-		int num = fragCount2 - fragCount;
-		if (num == 0)
+		int result = GetFragCount(second) - GetFragCount(first);
+		if (result == 0)
 		{
-			num = string.Compare(first.name, second.name);
+			result = string.Compare(first.name, second.name);
 		}
-		if (num == 0)
+		if (result == 0)
 		{
-			num = first.ID - second.ID;
+			result = first.ID - second.ID;
 		}
-		return num;
+		return result;
 	}
 
 	private void SetPlayers(GameObject coloumn, PhotonPlayer[] players)
 	{
 		SetRowCount(coloumn, players.Length);
-		int num = 0;
+		int index = 0;
 		foreach (Transform item in coloumn.transform)
 		{
-			PhotonPlayer photonPlayer = players[num++];
-			item.GetComponent<ScoreUiTableElement>().Data = photonPlayer;
+			item.GetComponent<ScoreUiTableElement>().Data = players[index++];
 		}
 	}
 
@@ -177,28 +174,27 @@ public class ScoreUiBehaviour : MonoBehaviour
 	/// </summary>
 	private void SetRowCount(GameObject coloumn, int count)
 	{
-		Transform transform = coloumn.transform;
-		int childCount = transform.childCount;
+		Transform rows = coloumn.transform;
+		int childCount = rows.childCount;
 		if (childCount == count)
 		{
 			return;
 		}
-		int num = Math.Abs(count - childCount);
-		for (int i = 0; i < num; i++)
+		int difference = Math.Abs(count - childCount);
+		for (int i = 0; i < difference; i++)
 		{
 			if (childCount < count)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(_firstTableElement);
-				gameObject.transform.SetParent(transform, false);
-				gameObject.SetActive(true);
+				GameObject row = UnityEngine.Object.Instantiate(_firstTableElement);
+				row.transform.SetParent(rows, false);
+				row.SetActive(true);
 			}
 			else if (childCount > count)
 			{
-				int index = transform.childCount - 1;
-				GameObject gameObject2 = transform.GetChild(index).gameObject;
+				GameObject row = rows.GetChild(rows.childCount - 1).gameObject;
 				// Detached first: Destroy waits for the end of the frame, and the rows are read now.
-				gameObject2.transform.SetParent(null);
-				UnityEngine.Object.Destroy(gameObject2);
+				row.transform.SetParent(null);
+				UnityEngine.Object.Destroy(row);
 			}
 		}
 	}

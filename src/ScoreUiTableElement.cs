@@ -34,15 +34,13 @@ public class ScoreUiTableElement : MonoBehaviour
 	{
 		if (Data != null)
 		{
-			int score = GetScore("Player.Rank");
-			fragScoreTextField.text = GetScore("Player.FragCount").ToString();
-			deathScoreTextField.text = GetScore("Player.DeathCount").ToString();
+			fragScoreTextField.text = GetScore(CustomProperties.FRAG_SCORE).ToString();
+			deathScoreTextField.text = GetScore(CustomProperties.DEATH_SCORE).ToString();
 			nicknameTextField.text = Data.name;
 			// Text uses the opposite colour of the row background so it stays readable on both the
 			// local and other players' rows.
 			rowBackground.color = ((!Data.isLocal) ? otherPlayersColor : currentPlayerColor);
-			float num = 1f;
-			Color color = ((!Data.isLocal) ? currentPlayerColor : otherPlayersColor) * num;
+			Color color = ((!Data.isLocal) ? currentPlayerColor : otherPlayersColor);
 			nicknameTextField.color = color;
 			fragScoreTextField.color = color;
 			deathScoreTextField.color = color;
