@@ -66,9 +66,9 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 					{
 						PhotonBase_Connect();
 					}
-					catch (Exception o)
+					catch (Exception exception)
 					{
-						Debug.Log(o);
+						Debug.Log(exception);
 					}
 				}
 			}
@@ -136,37 +136,36 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 
 	private string GetUniqueRoomId()
 	{
-		string text = string.Empty;
-		bool flag = false;
-		while (!flag)
+		string roomId = string.Empty;
+		bool isUnique = false;
+		while (!isUnique)
 		{
 			// Four random digits, each 0 to 8 because the int overload of Random.Range excludes
 			// its max. Redrawn while a listed room already has that name.
-			text = UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9);
-			RoomInfo[] roomList = PhotonNetwork.GetRoomList();
-			bool flag2 = false;
-			foreach (RoomInfo roomInfo in roomList)
+			roomId = UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9) + string.Empty + UnityEngine.Random.Range(0, 9);
+			bool isTaken = false;
+			foreach (RoomInfo roomInfo in PhotonNetwork.GetRoomList())
 			{
-				if (roomInfo.name == "GameRoom" + text)
+				if (roomInfo.name == "GameRoom" + roomId)
 				{
-					flag2 = true;
+					isTaken = true;
 					break;
 				}
 			}
-			if (!flag2)
+			if (!isTaken)
 			{
-				flag = true;
+				isUnique = true;
 			}
 		}
-		return text;
+		return roomId;
 	}
 
 	private void CreateCustomRoom(bool visible = true)
 	{
 		// The scoreboard strips the "GameRoom" prefix and shows only the digits.
-		string text = "GameRoom" + GetUniqueRoomId();
-		Debug.Log("Create new room: " + text);
-		PhotonNetwork.CreateRoom(text, new RoomOptions
+		string roomName = "GameRoom" + GetUniqueRoomId();
+		Debug.Log("Create new room: " + roomName);
+		PhotonNetwork.CreateRoom(roomName, new RoomOptions
 		{
 			isVisible = visible,
 			cleanupCacheOnLeave = true,
@@ -178,15 +177,12 @@ public class PhotonMainMenu : Photon.MonoBehaviour
 	private void OnCreatedRoom()
 	{
 		Debug.Log("OnCreateRoom");
-		string mapName = LoadMapName;
-		StartCoroutine(MoveToGameScene(mapName));
+		StartCoroutine(MoveToGameScene(LoadMapName));
 	}
 
 	private IEnumerator WaitForMapName()
 	{
-		Room room = PhotonNetwork.room;
-		string mapName = LoadMapName;
-		StartCoroutine(MoveToGameScene(mapName));
+		StartCoroutine(MoveToGameScene(LoadMapName));
 		yield break;
 	}
 
