@@ -7,8 +7,7 @@ public class LifeBar : MonoBehaviour
 
 	public void ResetLives()
 	{
-		Image[] array = lifeImages;
-		foreach (Image image in array)
+		foreach (Image image in lifeImages)
 		{
 			image.enabled = true;
 		}
@@ -24,11 +23,11 @@ public class LifeBar : MonoBehaviour
 		{
 			return;
 		}
-		for (int num = lifeImages.Length - 1; num >= restLifes; num--)
+		for (int i = lifeImages.Length - 1; i >= restLifes; i--)
 		{
-			if (lifeImages[num] != null)
+			if (lifeImages[i] != null)
 			{
-				lifeImages[num].enabled = false;
+				lifeImages[i].enabled = false;
 			}
 		}
 	}

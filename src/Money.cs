@@ -24,9 +24,7 @@ public class Money
 		{
 			moneyValue = value;
 			ObscuredPrefs.SetInt("Money", moneyValue);
-			MoneyLabel[] array = UnityEngine.Object.FindObjectsOfType<MoneyLabel>();
-			MoneyLabel[] array2 = array;
-			foreach (MoneyLabel moneyLabel in array2)
+			foreach (MoneyLabel moneyLabel in UnityEngine.Object.FindObjectsOfType<MoneyLabel>())
 			{
 				moneyLabel.UpdateMoneyLabel();
 			}

@@ -25,7 +25,6 @@ public class PlayerHealthbar : MonoBehaviour
 	public void OnHealthChanged(int health, int healthMax)
 	{
 		// Fraction of full health, e.g. 30 of 120 gives 0.25. healthMax must not be 0.
-		float value = 1f / (float)healthMax * (float)health;
-		Healthbar.value = value;
+		Healthbar.value = 1f / healthMax * health;
 	}
 }

@@ -12,7 +12,7 @@ public class StatisticLabel
 
 	public void Increment(int add, bool save)
 	{
-		_value = (int)_value + add;
+		_value = _value + add;
 		if (save)
 		{
 			Save();
@@ -80,7 +80,7 @@ public class PlayerInfo : MonoBehaviour
 		}
 	}
 
-	public StatisticLabel GetLabel(string fieldName = "Kills")
+	public StatisticLabel GetLabel(string fieldName = KILL_STAT)
 	{
 		foreach (StatisticLabel item in StatsLabel)
 		{
