@@ -104,16 +104,16 @@ public class BB_AudioSys : MonoBehaviour
     public AudioSource Play(AudioClip clip, Transform emitter, float volume = 1f, float pitch = 1f, bool play = true, bool loop = true)
     {
         //create new object
-        GameObject gameObject = new GameObject("Audio: " + clip.name);
+        GameObject audioObject = new GameObject("Audio: " + clip.name);
 
         //move to source
-        gameObject.transform.position = emitter.position;
+        audioObject.transform.position = emitter.position;
 
         //set as child
-        gameObject.transform.parent = emitter;
+        audioObject.transform.parent = emitter;
 
         //add audio source
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = audioObject.AddComponent<AudioSource>();
 
         //set properties
         source.clip = clip;
@@ -130,7 +130,7 @@ public class BB_AudioSys : MonoBehaviour
         source.loop = loop;
 
         if (loop==false)
-            UnityEngine.Object.Destroy(gameObject, clip.length);
+            UnityEngine.Object.Destroy(audioObject, clip.length);
             
         //return reference to new source
         return source;
