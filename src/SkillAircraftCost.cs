@@ -45,6 +45,6 @@ public class SkillAircraftCost : SkillBase {
     //return skill procent based on skill level (powerup or something else)
     public float GetProcentByLevel(int level)
     {
-        return ((float)Procent) * ((float)level);
+        return Procent * level;
     }
 }

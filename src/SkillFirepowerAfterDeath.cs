@@ -45,7 +45,7 @@ public class SkillFirepowerAfterDeath : SkillBase {
     //return skill procent based on skill level (powerup or something else)
     public float GetProcentByLevel(int level)
     {
-        return ((float)Procent) * ((float)level);
+        return Procent * level;
     }
 
 

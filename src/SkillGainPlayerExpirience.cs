@@ -47,7 +47,7 @@ public class SkillGainPlayerExpirience : SkillBase {
     //return skill procent based on skill level (powerup or something else)
     public float GetProcentByLevel(int level)
     {
-        return ((float)Procent) * ((float)level);
+        return Procent * level;
     }
 
 
