@@ -130,7 +130,7 @@ public class PlayerEquipment : MonoBehaviour
 
 		// The new tank takes the old one's position and rotation before the old object is
 		// destroyed.
-		var playerMovingTank = Instantiate (tank.Prefab.gameObject, player.transform.position, player.transform.rotation) as GameObject;
+		Instantiate (tank.Prefab.gameObject, player.transform.position, player.transform.rotation);
 		Destroy (player.gameObject);
 		
 

@@ -96,10 +96,10 @@ public class ShopInterface : PanelBase
         Shop shop = FindObjectOfType<Shop>();
         var ItemList = shop.Tanks;
 
-        var l = ItemList.OrderBy(item => (int)item.Price).ToList();
+        var sortedItems = ItemList.OrderBy(item => (int)item.Price).ToList();
 		
 		
-        foreach (var item in l)
+        foreach (var item in sortedItems)
         {
             GameObject newItem = Instantiate(ItemReference.gameObject, ScrollContentRect.transform.position,
                 ScrollContentRect.transform.rotation) as GameObject;
@@ -239,10 +239,10 @@ public class ShopInterface : PanelBase
         Shop shop = FindObjectOfType<Shop>();
         var ItemList = shop.Tanks;
 
-        var l = ItemList.OrderBy(item => (int)item.Price).ToList();
+        var sortedItems = ItemList.OrderBy(item => (int)item.Price).ToList();
 
 
-        foreach (var item in l)
+        foreach (var item in sortedItems)
         {
             if (!item.HaveThisItem())
                 continue;
@@ -310,10 +310,10 @@ public class ShopInterface : PanelBase
 		Shop shop = FindObjectOfType<Shop>();
 		var ItemList = shop.UpgradesList;
 
-		var l = ItemList.OrderBy(item => (int)item.Price).ToList();
+		var sortedItems = ItemList.OrderBy(item => (int)item.Price).ToList();
 		
 		
-		foreach (var item in l)
+		foreach (var item in sortedItems)
 		{
 		    if (CurrentUpgradeItem == null) break;
 

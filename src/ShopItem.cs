@@ -42,11 +42,11 @@ public class ShopItem : MonoBehaviour
 				
 				PlayerEquipment Eq = FindObjectOfType<PlayerEquipment>();
 				if (Eq != null ){
-					var b = Eq.DefaultTank == referece.Id;
-					Equiped.gameObject.SetActive(b);
+					var isEquipped = Eq.DefaultTank == referece.Id;
+					Equiped.gameObject.SetActive(isEquipped);
 					// Dividing a colour by 2 also halves its alpha, so both tints are half
 					// transparent.
-					GetComponent<Image>().color = b ? Color.green/2: Color.white/2;
+					GetComponent<Image>().color = isEquipped ? Color.green/2: Color.white/2;
 				}
 					
 			}

@@ -47,8 +47,7 @@ public class SurvivalLevelsPanel : MonoBehaviour
 
         LevelsButtons.Clear();
 
-        var l = _leveManager.SurvivalLevels;
-        foreach (var item in l)
+        foreach (var item in _leveManager.SurvivalLevels)
         {
             
             GameObject newItem = Instantiate(ButtonReference.gameObject, ScrollView.transform.position,
@@ -87,18 +86,11 @@ public class SurvivalLevelsPanel : MonoBehaviour
             // Without a stored record the record text keeps the prefab's default.
             if (ObscuredPrefs.HasKey(item.RecordHashId))
             {
-
-                var ints = ObscuredPrefs.GetInt(item.RecordHashId);
-                
-
-
-
-
-                script.RecordText.text = ints.ToString();
+                script.RecordText.text = ObscuredPrefs.GetInt(item.RecordHashId).ToString();
             }
 
 
-            LevelsButtons.Add((LevelButton) script);
+            LevelsButtons.Add(script);
         }
 
         // A value of 0 scrolls this list to the opposite end from the shop lists, which use 1.
