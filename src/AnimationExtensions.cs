@@ -15,7 +15,6 @@ public static class AnimationExtensions
             var isPlaying = true;
 
             // keep track of time
-            float _startTime = 0f;
             float _progressTime = 0f;
             float _timeAtLastFrame = 0f;
             float _timeAtCurrentFrame = 0f;
