@@ -398,7 +398,7 @@ public class ShopInterface : PanelBase
                 {
                     // Base price is cast to int, multiplied, then truncated; for example 150 with
                     // a multiplier of 1.5 gives 225, and 99 with 1.5 gives 148.
-                    int price = (int)((int)SelectedTankUpgradeItem.Reference.Price * GetPriceModificator(CurrentUpgradeItem.Reference.Id));
+                    int price = (int)(SelectedTankUpgradeItem.Reference.Price * GetPriceModificator(CurrentUpgradeItem.Reference.Id));
                     Price.text = price.ToString();
                     Price.color = Money.CanBuyItem(price) ? Color.white : Color.red;
                 }
@@ -439,9 +439,9 @@ public class ShopInterface : PanelBase
 			return;
 
 		
-		if (Money.CanBuyItem ((int)((int)SelectedTankUpgradeItem.Reference.Price * GetPriceModificator(CurrentUpgradeItem.Reference.Id))))
+		if (Money.CanBuyItem ((int)(SelectedTankUpgradeItem.Reference.Price * GetPriceModificator(CurrentUpgradeItem.Reference.Id))))
 		{
-			Money.SpendItem((int)((int)SelectedTankUpgradeItem.Reference.Price*GetPriceModificator(CurrentUpgradeItem.Reference.Id)));
+			Money.SpendItem((int)(SelectedTankUpgradeItem.Reference.Price*GetPriceModificator(CurrentUpgradeItem.Reference.Id)));
 
 			// Unlocks the upgrade only for the current tank.
 			SelectedTankUpgradeItem.Reference.UlockItem("_"+CurrentUpgradeItem.Reference.Id);

@@ -33,7 +33,7 @@ public class ShopItem : MonoBehaviour
 			if (referece != null) {
 				PriceText.text = referece.Price.ToString ();
 				Icon.sprite = referece.Icon;
-				PriceText.color = Money.CanBuyItem ((int)Reference.Price) ? Color.white : Color.red;
+				PriceText.color = Money.CanBuyItem (Reference.Price) ? Color.white : Color.red;
 
 				// A tank counts as bought if owned or listed as always owned.
 				Status = referece.HaveThisItem () || FindObjectOfType<Shop>().itemIsDefault(referece.Id) ? ItemStatus.Bought : ItemStatus.NotBought;
@@ -82,8 +82,8 @@ public class ShopItem : MonoBehaviour
 		if(Reference == null)
 			throw new System.NullReferenceException("Ref is null!");
 
-		if (Money.CanBuyItem ((int)Reference.Price)) {
-			Money.SpendItem ((int)Reference.Price);
+		if (Money.CanBuyItem (Reference.Price)) {
+			Money.SpendItem (Reference.Price);
 
 			Reference.UlockItem ();
 			
