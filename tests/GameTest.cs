@@ -34,4 +34,28 @@ public abstract class GameTest
     {
         return Find<Text>(objectName).text;
     }
+
+    protected static bool Active(string name) { return EngineHost.Find(name).activeInHierarchy; }
+
+    protected static bool Shown(string panel) { return Find<Animation>(panel)["show_panel"].enabled && Find<CanvasGroup>(panel).blocksRaycasts; }
+
+    protected static void Click(string name, int index = 1)
+    {
+        Assert.True(EngineHost.Click(name, index), name);
+        EngineHost.Step();
+    }
+
+    protected static void Escape()
+    {
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+    }
+
+    /// <summary>Opens a level and taps to start it.</summary>
+    protected static void Begin(string level)
+    {
+        Load(level);
+        EngineHost.Tap();
+        EngineHost.Step();
+    }
 }

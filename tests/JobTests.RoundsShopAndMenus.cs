@@ -4,39 +4,11 @@ using Logic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Helpers shared by JobTests1 and RuleTests1.</summary>
-public abstract class GameTest1 : GameTest
-{
-    protected static bool Active(string name) { return EngineHost.Find(name).activeInHierarchy; }
-
-    protected static bool Shown(string panel) { return Find<Animation>(panel)["show_panel"].enabled && Find<CanvasGroup>(panel).blocksRaycasts; }
-
-    protected static void Click(string name, int index = 1)
-    {
-        Assert.True(EngineHost.Click(name, index), name);
-        EngineHost.Step();
-    }
-
-    protected static void Escape()
-    {
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.Step();
-    }
-
-    /// <summary>Opens a level and taps to start it.</summary>
-    protected static void Begin(string level)
-    {
-        Load(level);
-        EngineHost.Tap();
-        EngineHost.Step();
-    }
-}
-
-/// <summary>Jobs 1–15 of jobs.md, each run from the start's scenes.</summary>
-public class JobTests1 : GameTest1
+/// <summary>One test a job, each run from the start's scenes. This part: rounds, shop, skills, menus, ads and analytics.</summary>
+public partial class JobTests : GameTest
 {
     [Fact]
-    public void Job01_ClassicRound()
+    public void ClassicRound()
     {
         Load("Menu");
         Load("level1");
@@ -68,7 +40,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job02_Pause()
+    public void Pause()
     {
         Begin("level1");
         EngineHost.Step();
@@ -95,7 +67,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job03_SurvivalWaves()
+    public void SurvivalWaves()
     {
         Random.InitState(3);
         Load("survival1");
@@ -143,7 +115,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job04_MultiplayerMatch()
+    public void MultiplayerMatch()
     {
         Load("MultiplayerMap");
         var game = Find<Gameplay>("Gameplay");
@@ -157,7 +129,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job05_ShopTankList()
+    public void ShopTankList()
     {
         ObscuredPrefs.SetInt("Money", 600);
         Load("Menu");
@@ -174,7 +146,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job06_BuyATank()
+    public void BuyATank()
     {
         ObscuredPrefs.SetInt("Money", 600);
         Load("Menu");
@@ -195,7 +167,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job07_EquipATank()
+    public void EquipATank()
     {
         ObscuredPrefs.SetInt("item_Tank3", 1);
         Load("Menu");
@@ -223,7 +195,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job08_Upgrades()
+    public void Upgrades()
     {
         ObscuredPrefs.SetInt("Money", 1000);
         ObscuredPrefs.SetInt("item_Tank3", 1);
@@ -253,7 +225,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job09_MoneyLabel()
+    public void MoneyLabel()
     {
         Load("Menu");
         Assert.Equal("0$", TextOf("Money"));
@@ -265,7 +237,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job10_Skills()
+    public void Skills()
     {
         ObscuredPrefs.SetBool("SKILL_Skill_Firepower", true);
         ObscuredPrefs.SetInt("SKILL_LEVEL_Skill_Firepower", 3);
@@ -284,7 +256,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job11_MainMenuPanels()
+    public void MainMenuPanels()
     {
         Load("Menu");
         var state = Find<MainMenuUiState>("MenuUi");
@@ -311,7 +283,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job12_IdleKickNotice()
+    public void IdleKickNotice()
     {
         Load("Menu");
         var machine = Find<LegionStateMachine>("LegionStateMachine");
@@ -343,7 +315,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job13_MessageBoxAndExit()
+    public void MessageBoxAndExit()
     {
         Load("Menu");
         int ok = 0, cancel = 0;
@@ -378,7 +350,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job14_Ads()
+    public void Ads()
     {
         Load("Menu");
         var ads = AdsBehaviour.Instance;
@@ -406,7 +378,7 @@ public class JobTests1 : GameTest1
     }
 
     [Fact]
-    public void Job15_Analytics()
+    public void Analytics()
     {
         Load("Menu");
         int started = Log.IndexOf("GA tracking started");

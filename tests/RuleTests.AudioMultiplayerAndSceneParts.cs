@@ -9,7 +9,8 @@ using UnityEngine.UI;
 using Xunit;
 using Random = UnityEngine.Random;
 
-public class RuleTests2 : GameTest
+/// <summary>This part: audio voices, the lobby, the scoreboard, online crate and trap, LifeBar, RemoteField and language.</summary>
+public partial class RuleTests
 {
     static void Connect()
     {
@@ -87,7 +88,7 @@ public class RuleTests2 : GameTest
     [Fact]
     public void Scoreboard_SortsByFragsThenNameThenIdAndFollowsThePlayerCount()
     {
-        JobTests2.EnterMatch();
+        JobTests.EnterMatch();
         Score(PhotonNetwork.player, 2, 0);
         Score(PhotonServer.AddPlayer("Amy"), 2, 1);
         Score(PhotonServer.AddPlayer("Zed"), 5, 0);

@@ -5,7 +5,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests2 : GameTest
+/// <summary>This part: audio, multiplayer, scene parts, screen effects and the HUD.</summary>
+public partial class JobTests
 {
     static GameObject[] Named(string prefix) { return EngineHost.Objects.Where(o => o.name.StartsWith(prefix)).ToArray(); }
 
@@ -21,7 +22,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job16_AudioSystem()
+    public void AudioSystem()
     {
         Random.InitState(1);
         Load("Menu");
@@ -53,7 +54,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job17_MultiplayerLobby()
+    public void MultiplayerLobby()
     {
         Load("Menu");
         EngineHost.Run(2f);
@@ -73,7 +74,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job18_Scoreboard()
+    public void Scoreboard()
     {
         EnterMatch();
         PhotonNetwork.player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "Player.FragCount", 3 } });
@@ -91,7 +92,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job19_BreakableCrate()
+    public void BreakableCrate()
     {
         Load("level1");
         EngineHost.Tap();
@@ -107,7 +108,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job20_TrapButton()
+    public void TrapButton()
     {
         Load("level1");
         var trap = Find<TrapButton>("TrapButton");
@@ -125,7 +126,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job21_Pickups()
+    public void Pickups()
     {
         Load("level1");
         EngineHost.Tap();
@@ -149,7 +150,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job22_SurvivalLevelsPanel()
+    public void SurvivalLevelsPanel()
     {
         ObscuredPrefs.SetInt("SurvivalRecord_Desert", 12);
         Load("Menu");
@@ -170,7 +171,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job23_PlayerStatistics()
+    public void PlayerStatistics()
     {
         PlayerPrefs.SetInt("STAT_Kills", 4);
         Load("Menu");
@@ -184,7 +185,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job24_Language()
+    public void Language()
     {
         var culture = System.Globalization.CultureInfo.CurrentUICulture;
         System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("ru-RU");
@@ -203,7 +204,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job25_ScreenEffects()
+    public void ScreenEffects()
     {
         Load("Menu");
         EngineHost.Click("MultiplayerButton");
@@ -255,7 +256,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job26_CameraAndFx()
+    public void CameraAndFx()
     {
         Random.InitState(3);
         Load("level1");
@@ -293,7 +294,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job27_HudBarsAndButtons()
+    public void HudBarsAndButtons()
     {
         Load("level1");
         var health = Find<PlayerHealthbar>("HealthBar");
@@ -326,7 +327,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job28_RemoteField()
+    public void RemoteField()
     {
         Load("level1");
         EngineHost.Step();
@@ -341,7 +342,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job29_NextLevel()
+    public void NextLevel()
     {
         Load("level1");
         EngineHost.Tap();
@@ -355,7 +356,7 @@ public class JobTests2 : GameTest
     }
 
     [Fact]
-    public void Job30_ScrollViewLists()
+    public void ScrollViewLists()
     {
         var view = new GameObject("View", typeof(RectTransform));
         view.SetActive(false);

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Rules, branches and error paths under jobs 1–15.</summary>
-public class RuleTests1 : GameTest1
+/// <summary>Rules, branches and error paths that the jobs rest on. This part: rounds, shop, skills, ads and the exit box.</summary>
+public partial class RuleTests : GameTest
 {
     [Fact]
     public void Classic_OnlyTheFirstGameOverCounts()
