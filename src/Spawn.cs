@@ -19,9 +19,9 @@ public class Spawn : MonoBehaviour {
         }
         // Children are appended after Inspector-set points, so a child also listed by hand is
         // picked twice as often.
-        foreach (Transform T in transform)
+        foreach (Transform child in transform)
         {
-            SpawnPoints.Add(T);
+            SpawnPoints.Add(child);
         }
     }
 
@@ -29,14 +29,14 @@ public class Spawn : MonoBehaviour {
     {
 
         List<Transform> FreeSpawnPoints = new List<Transform>();
-        foreach (Transform S in SpawnPoints)
+        foreach (Transform spawnPoint in SpawnPoints)
         {
 
             // Free means no collider of any kind, triggers included, within 0.3 units.
-            Collider[] hitColliders = Physics.OverlapSphere(S.transform.position, 0.3f);
+            Collider[] hitColliders = Physics.OverlapSphere(spawnPoint.transform.position, 0.3f);
             if(hitColliders.Length == 0)
             {
-                FreeSpawnPoints.Add(S);
+                FreeSpawnPoints.Add(spawnPoint);
             }
         }
 
