@@ -70,9 +70,6 @@ public class BB_AudioSys : MonoBehaviour
     /// </summary>
     private void FixedUpdate ()
     {
-        bool bCondition = true;
-        if (!bCondition) return;
-        
         //a soundtrack is not looping
         // With the soundtrack disabled, only the voices below are processed.
         if (_soundTrackEnable && _soundTrackCurrent == null)
@@ -143,8 +140,7 @@ public class BB_AudioSys : MonoBehaviour
     public void Voice(int pNum,bool hiPriority = false)
     {
         //enabled or not
-        bool bCondition = true;
-        if (!_soundVoicesEnable || !bCondition) return;
+        if (!_soundVoicesEnable) return;
 
         //highpriority set in 0element
         if (hiPriority)
