@@ -54,7 +54,6 @@ public static class Scenes
         var photon = new GameObject("Photon").AddComponent<PhotonMainMenu>();
 
         var levels = new GameObject("LevelManager").AddComponent<LevelManager>();
-        levels.Worlds = new List<World> { new World { Name = "World 1" } };
         levels.SurvivalLevels = new List<SurvivalLevel>
         {
             new SurvivalLevel { MenuTextName = "Survival_Desert", SurvivalColor = Color.yellow, Icon = Art("Desert"), RecordHashId = "SurvivalRecord_Desert" },

@@ -38,8 +38,6 @@ public class SurvivalLevelsPanel : MonoBehaviour
         if (!Utilities.IsMainMenu())
             return;
         
-        World world = _leveManager.GetSelectedWorld();
-
         foreach (var item in LevelsButtons)
         {
             if (item != null) Destroy(item.gameObject);
