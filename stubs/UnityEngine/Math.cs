@@ -126,7 +126,6 @@ namespace UnityEngine
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
 
-        public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
         public static Color operator /(Color c, float d) { return new Color(c.r / d, c.g / d, c.b / d, c.a / d); }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
